@@ -89,7 +89,9 @@ namespace Microsoft.Practices.Prism.Regions {
         void OnNavigatedTo(NavigationContext navigationContext);
     }
 
-    public interface IConfirmNavigationRequest : INavigationAware { }
+    public interface IConfirmNavigationRequest : INavigationAware {
+        void ConfirmNavigationRequest(NavigationContext navigationContext, Action<bool> continuationCallback);
+    }
 
     public class NavigationContext {
         public NavigationContext(Uri uri) {
@@ -142,6 +144,14 @@ namespace Microsoft.Practices.Prism.Regions {
         public void RequestNavigate(string regionName, Uri source, Action<NavigationResult> navigationCallback) {
             var region = Regions[regionName];
             var context = new NavigationContext(source);
+            bool confirmed = true;
+            foreach (var active in Targets(region.ActiveView).OfType<IConfirmNavigationRequest>()) {
+                active.ConfirmNavigationRequest(context, go => confirmed &= go);
+            }
+            if (!confirmed) {
+                navigationCallback(new NavigationResult(false));
+                return;
+            }
             var view = region.Views.FirstOrDefault(v => Targets(v).Any(t => t.IsNavigationTarget(context)));
             if (view == null) {
                 try {
@@ -168,8 +178,11 @@ namespace Microsoft.Practices.Prism.Regions {
         }
         // The view and its view model are both asked.
         static IEnumerable<INavigationAware> Targets(object view) {
+            return new[] { view, view is DependencyObject ? DataContext(view) : null }.OfType<INavigationAware>();
+        }
+        static object DataContext(object view) {
             var element = view as FrameworkElement;
-            return new[] { view, element == null ? null : element.DataContext }.OfType<INavigationAware>();
+            return element == null ? null : element.DataContext;
         }
     }
 }

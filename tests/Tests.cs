@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
@@ -68,6 +69,12 @@ public class Tests : IMessageBoxService, IViewAwareStatus, IRegionManager {
         Assert.False(detail.IsNavigationTarget(Navigation("DetailView?FirstName=Simon")));
         detail.OnNavigatedTo(Navigation("DetailView?FirstName=Judas"));
         Assert.Null(detail.DisplayName);
+        var container = new CompositionContainer();
+        container.ComposeExportedValue<object>("Elsewhere", this);
+        var regionManager = new RegionManager(container);
+        regionManager.Regions.Add("MainRegion", new Region { ActiveView = detail });
+        regionManager.RequestNavigate("MainRegion", new Uri("Elsewhere", UriKind.Relative), result => { });
+        Assert.Same(this, regionManager.Regions["MainRegion"].ActiveView);
     }
 
     [Fact]

@@ -65,8 +65,7 @@ namespace Modules.WelcomeModule.ViewModels {
             this.CurrentDisciple = results.Where(d => d.FirstName == firstName).SingleOrDefault();
         }
         public void ConfirmNavigationRequest(NavigationContext navigationContext, Action<bool> continuationCallback) {
-            //not used in this example
-            continuationCallback(false);
+            continuationCallback(true);
         }
 
         public bool IsNavigationTarget(NavigationContext navigationContext) {
