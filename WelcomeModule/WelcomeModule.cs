@@ -23,7 +23,6 @@ namespace Modules.WelcomeModule
 
     public void Initialize()
     {
-      var t = new WelcomeView();
       // The factory always returns the one imported view, so the region shows that same instance
       // every time it asks.
       _regionManager.RegisterViewWithRegion("MainRegion", () => _welcomeView);
