@@ -71,9 +71,9 @@ namespace Modules.WelcomeModule.ViewModels {
         public bool IsNavigationTarget(NavigationContext navigationContext) {
             // Prism reuses this instance only when the requested first name matches the disciple
             // already shown; otherwise a new view model is created.
-            var currentDiscipleFirstName = navigationContext.Parameters["FirstName"];
+            var requestedFirstName = navigationContext.Parameters["FirstName"];
             return (this.CurrentDisciple != null 
-                && this.CurrentDisciple.FirstName.Equals(currentDiscipleFirstName));
+                && this.CurrentDisciple.FirstName.Equals(requestedFirstName));
         }
         /// <summary>
         /// Delegate to IDisciplesListProvider the task to fetch Disciples
